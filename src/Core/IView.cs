@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Core
+{
+    public interface IView
+    {
+        void OnUpdateUI(string function, Dictionary<string, object> param);
+    }
+}

@@ -63,6 +63,7 @@ namespace Line.Game
             listUndoMatrix.Clear();
             listRedoMatrix.Clear();
             listRedoScore.Clear();
+            score = 0;
             MakeRandomMatrix(matrix);
         }
 
@@ -157,9 +158,7 @@ namespace Line.Game
                 }
                 int temp = (int)listUndoScore[listUndoScore.Count - 1];
                 score = temp;
-                // Remove deletes the first equal value, not always the last entry, when an earlier
-                // step has the same score.
-                listUndoScore.Remove(temp);
+                listUndoScore.RemoveAt(listUndoScore.Count - 1);
                 // The matrix is removed by reference, so the array just read is the one that goes.
                 listUndoMatrix.Remove(matrixTemp);
             }
@@ -227,7 +226,7 @@ namespace Line.Game
                 int temp = (int)listRedoScore[listRedoScore.Count - 1];
                 score = temp;
                 listRedoMatrix.Remove(matrixTemp);
-                listRedoScore.Remove(temp);
+                listRedoScore.RemoveAt(listRedoScore.Count - 1);
             }
             
         }
@@ -302,6 +301,7 @@ namespace Line.Game
                                 Point item = temp1.List[point];
                                 matrix[item.I, item.J] = 0;
                             }
+                            score = score + temp1.Lenght;
 
 
                             requestUpdateBall = new Dictionary<string, object>();

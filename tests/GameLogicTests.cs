@@ -58,5 +58,22 @@ namespace Line.Tests
             Assert.Equal(0, logic.FindPath(board, 0, 0, 2, 0).Lenght);
         }
 
+        [Fact]
+        public void UndoAndRedoTakeTheLastScoreWithTheLastBoard()
+        {
+            GameLogic logic = new GameLogic(null);
+            foreach (int score in new[] { 0, 5, 0 })
+            {
+                logic.score = score;
+                logic.SaveUndo();
+                logic.SaveRedo();
+            }
+            logic.LoadUndo();
+            logic.LoadUndo();
+            Assert.Equal(5, logic.score);
+            logic.LoadRedo();
+            logic.LoadRedo();
+            Assert.Equal(5, logic.score);
+        }
     }
 }

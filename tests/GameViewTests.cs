@@ -195,7 +195,21 @@ namespace Line.Tests
             view.NewGame();
             Assert.Equal(3, Count(view, true));
             Assert.Equal(3, Count(view, false));
+            view.Undo();
             Assert.Equal(0, view.score);
+        }
+
+        [Fact]
+        public void ABallThatGrowsIntoALineScores()
+        {
+            GameView view = StartGame();
+            Show(view, Board(0, 0, 1, 0, 1, 1, 0, 2, 1, 0, 3, 1, 0, 4, -1, 8, 8, 2));
+            Tap(view, 8, 8);
+            Tap(view, 8, 7);
+            Assert.Null(BallAt(view, 0, 4));
+            view.Undo();
+            view.Redo();
+            Assert.Equal(5, view.score);
         }
 
         [Fact]

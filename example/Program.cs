@@ -47,7 +47,6 @@ namespace Example
                 else
                 {
                     Console.WriteLine("usage: I J (tap the cell in row I, column J, 0-8) | undo | redo | new | quit");
-                    continue;
                 }
                 Print(view);
             }

@@ -25,7 +25,7 @@ namespace Example
                 if (words.Length == 2 && int.TryParse(words[0], out i) && int.TryParse(words[1], out j)
                     && i >= 0 && i < GameConstant.Constant.BOARD_COL && j >= 0 && j < GameConstant.Constant.BOARD_ROW)
                 {
-                    view.transform.GetChild(i * GameConstant.Constant.BOARD_ROW + j).gameObject.SendMessage("OnMouseDown");
+                    view.CellAt(new Point(i, j)).gameObject.SendMessage("OnMouseDown");
                 }
                 else if (command == "undo")
                 {
@@ -64,7 +64,7 @@ namespace Example
                 board.Append(i + "  ");
                 for (int j = 0; j < GameConstant.Constant.BOARD_ROW; j++)
                 {
-                    Transform cell = view.transform.GetChild(i * GameConstant.Constant.BOARD_ROW + j);
+                    Transform cell = view.CellAt(new Point(i, j)).transform;
                     Ball ball = cell.childCount == 0 ? null : cell.GetChild(0).GetComponent<Ball>();
                     if (ball == null)
                     {

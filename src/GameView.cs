@@ -102,12 +102,10 @@ namespace Line.Game
         void OnMoveBallUpdater(Dictionary<string, object> param)
         {
             PointList path = (PointList)param[GameConstant.Params.PATH];
-            int row = (int)param[GameConstant.Params.ROW];
             isBallMove = true;
             for (int k = 0; k < path.Lenght; k++)
             {
-                Point point = path.List[k];
-                ballChoosen.transform.position = transform.GetChild(point.I * row + point.J).position;
+                ballChoosen.transform.position = CellAt(path.List[k]).transform.position;
             }
             controller.HandleEvent(GameConstant.Function.OnUpdateMatrixHandle, null);
             isBallMove = false;
@@ -191,7 +189,7 @@ namespace Line.Game
             }
         }
 
-        private Cell CellAt(Point point)
+        public Cell CellAt(Point point)
         {
             return transform.GetChild(point.I * GameConstant.Constant.BOARD_ROW + point.J).GetComponent<Cell>();
         }

@@ -17,12 +17,12 @@ namespace Line.Tests
 
         static void Tap(GameView view, int i, int j)
         {
-            view.transform.GetChild(i * 9 + j).gameObject.SendMessage("OnMouseDown");
+            view.CellAt(new Point(i, j)).gameObject.SendMessage("OnMouseDown");
         }
 
         static Ball BallAt(GameView view, int i, int j)
         {
-            Transform cell = view.transform.GetChild(i * 9 + j);
+            Transform cell = view.CellAt(new Point(i, j)).transform;
             return cell.childCount == 0 ? null : cell.GetChild(0).GetComponent<Ball>();
         }
 

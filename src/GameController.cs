@@ -59,12 +59,10 @@ namespace Line.Game
             RegisterHandlerEvent(OnLoadRedoHandle);
         }
 
-        /// <summary>
-        /// Unlike registration, this does not remove OnUpdateMatrixHandle.
-        /// </summary>
         private void UnRegisterHandlerEvents()
         {
             UnRegisterHandlerEvent(OnPressCellHandle);
+            UnRegisterHandlerEvent(OnUpdateMatrixHandle);
             UnRegisterHandlerEvent(OnDestroyHandle);
             UnRegisterHandlerEvent(OnResetGameHandle);
             UnRegisterHandlerEvent(OnLoadUndoHandle);

@@ -243,8 +243,10 @@ namespace Line.Game
 
 
             // The snapshot is taken before the move, so undo restores the board as it was before
-            // this turn.
+            // this turn; a new move drops what redo kept.
             SaveUndo();
+            listRedoMatrix.Clear();
+            listRedoScore.Clear();
             matrix [startX, startY] = 0;
             matrix [endX, endY] = values;
 

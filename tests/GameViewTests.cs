@@ -186,6 +186,14 @@ namespace Line.Tests
             view.Redo();
             Assert.Equal(5, view.score);
             Assert.Equal(cleared, Shown(view));
+
+            view.Undo();
+            Tap(view, 1, 4);
+            Tap(view, 2, 4);
+            int[,] moved = Shown(view);
+            view.Redo();
+            Assert.Equal(0, view.score);
+            Assert.Equal(moved, Shown(view));
         }
 
         [Fact]

@@ -84,7 +84,6 @@ namespace Line.Game
         }
         public void SaveGame()
         {
-            string save = "Save";
             for (int i=0; i<col; i ++)
             {
                 for (int j =0; j < row; j++)
@@ -92,7 +91,7 @@ namespace Line.Game
                     // Flat key index: cell (2, 3) gives 2 + 3 * 9 = 29, saved as "Save29". It is
                     // unique only because col equals row.
                     int point = i + j * row;
-                    save = "Save" + string.Empty + point;
+                    string save = "Save" + point;
                     DataManager.SaveGame(save, matrix[i, j]);
                 }
             }
@@ -156,8 +155,7 @@ namespace Line.Game
                         matrix[i, j] = matrixTemp[i, j];
                     }
                 }
-                int temp = (int)listUndoScore[listUndoScore.Count - 1];
-                score = temp;
+                score = (int)listUndoScore[listUndoScore.Count - 1];
                 listUndoScore.RemoveAt(listUndoScore.Count - 1);
                 // The matrix is removed by reference, so the array just read is the one that goes.
                 listUndoMatrix.Remove(matrixTemp);
@@ -223,8 +221,7 @@ namespace Line.Game
                         }
                     }
                 }
-                int temp = (int)listRedoScore[listRedoScore.Count - 1];
-                score = temp;
+                score = (int)listRedoScore[listRedoScore.Count - 1];
                 listRedoMatrix.Remove(matrixTemp);
                 listRedoScore.RemoveAt(listRedoScore.Count - 1);
             }
@@ -278,9 +275,7 @@ namespace Line.Game
                 {
                     if (matrix[i, j] < 0)
                     {
-                        int temp2 = matrix[i,j];
-                        int type = Mathf.Abs(temp2);
-                        matrix[i, j] = type;
+                        matrix[i, j] = Mathf.Abs(matrix[i, j]);
                         Dictionary<string, object> requestUpdateBall = new Dictionary<string, object>();
                         requestUpdateBall.Add(GameConstant.Params.POINT, new Point(i,j));
                         controller.UpdateBall(requestUpdateBall);
@@ -331,9 +326,7 @@ namespace Line.Game
                         {
                             if (matrix[i, j] < 0)
                             {
-                                int temp3 = matrix[i,j];
-                                int type = Mathf.Abs(temp3);
-                                matrix[i, j] = type;
+                                matrix[i, j] = Mathf.Abs(matrix[i, j]);
                                 Dictionary<string, object> requestUpdateBall = new Dictionary<string, object>();
                                 requestUpdateBall.Add(GameConstant.Params.POINT, new Point(i,j));
                                 controller.UpdateBall(requestUpdateBall);
@@ -546,7 +539,7 @@ namespace Line.Game
 
                                     Dictionary<string, object> param = new Dictionary<string, object>();
                                     param.Add(GameConstant.Params.POINT, new Point(j,k));
-                                    param.Add(GameConstant.Params.VALUE, (int)a[j,k]);
+                                    param.Add(GameConstant.Params.VALUE, a[j,k]);
                                     
 									controller.CreateBall(param);
 

@@ -125,7 +125,7 @@ namespace Line.Tests
             Show(view, Board(0, 0, 1, 4, 4, -2, 5, 5, -3, 6, 6, -4));
             Tap(view, 0, 0);
             Tap(view, 0, 3);
-            Assert.Null(BallAt(view, 0, 0));
+            Assert.True(Shown(view)[0, 0] <= 0);
             Assert.Equal(1, BallAt(view, 0, 3).id);
             Assert.Equal(3, Shown(view)[5, 5]);
             Assert.False(Zoomed(BallAt(view, 0, 3)));

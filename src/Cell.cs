@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Manager;
-using Manager.Model;
 
 namespace Line.Game
 {

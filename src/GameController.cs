@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using Core;
 using Manager;
-using Line.Game;
 
 namespace Line.Game
 {

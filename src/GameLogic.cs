@@ -22,8 +22,8 @@ namespace Line.Game
    
         private ArrayList listBall;
 
-        public int col = 9;
-        public int row = 9;
+        public int col = GameConstant.Constant.BOARD_COL;
+        public int row = GameConstant.Constant.BOARD_ROW;
         public int score;
         /// <summary>
         /// Static, so its value is shared by every GameLogic instance.
